@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyOnTouch : MonoBehaviour {
+
+	void OnCollisionEnter(Collision coll){
+		// Reacts only to objects tagged "ball".
+		if (coll.gameObject.tag == "ball") {
+			StartCoroutine ("Destroy");
+		}
+	}
+}
