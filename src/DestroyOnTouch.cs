@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class DestroyOnTouch : MonoBehaviour {
 
@@ -7,5 +8,10 @@ public class DestroyOnTouch : MonoBehaviour {
 		if (coll.gameObject.tag == "ball") {
 			StartCoroutine ("Destroy");
 		}
+	}
+
+	IEnumerator Destroy(){
+		yield return null;
+		Destroy (gameObject);
 	}
 }

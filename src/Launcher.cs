@@ -26,7 +26,7 @@ public class Launcher : MonoBehaviour {
 		if(Physics.Raycast(ray, out hit, 100)){
 			Vector3 pos = hit.point;
 			pos.y = 0;
-			launcher.transform.position = hit.point;
+			launcher.transform.position = pos;
 		}
 	}
 	void OnMouseExit(){
