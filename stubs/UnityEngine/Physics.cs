@@ -16,6 +16,7 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool enabled = true;
+		public bool isTrigger;
 		internal virtual bool Hit(Ray ray, out float distance) { distance = 0; return false; }
 	}
 

@@ -22,6 +22,7 @@ namespace UnityEngine {
 
 		/// <summary>Empties the scene and resets time, input, saved prefs, resources and level requests.</summary>
 		public static void Reset() {
+			foreach (var g in objects) g.destroyed = true;
 			objects.Clear(); removals.Clear(); coroutines.Clear();
 			frame = 0; Time.time = 0; Time.deltaTime = 0;
 			Input.mousePosition = Vector3.zero; Input.mouseDown = false; Input.touches = new Touch[0];
