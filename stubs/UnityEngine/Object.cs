@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -42,12 +41,11 @@ namespace UnityEngine {
 		internal bool destroyed, asset;
 		internal override bool alive => !destroyed;
 
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool inScene) {
+		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform { go = this };
 			components.Add(transform);
-			if (inScene) Scene.objects.Add(this);
+			Scene.objects.Add(this);
 		}
 
 		public bool activeInHierarchy => activeSelf && !destroyed
