@@ -110,7 +110,7 @@ public static class LevelScene {
 		}
 	}
 
-	static T Make<T>(string name, bool active = true, GameObject parent = null) where T : Component, new() {
+	public static T Make<T>(string name, bool active = true, GameObject parent = null) where T : Component, new() {
 		var go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
 		go.SetActive(active);

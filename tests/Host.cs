@@ -32,11 +32,8 @@ public abstract class Host {
 
 	protected static void Point(Vector3 world) { Input.mousePosition = Camera.main.WorldToScreenPoint(world); }
 
-	protected static T Make<T>(string name = "part", GameObject parent = null) where T : Component, new() {
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
+	protected static T Make<T>(string name = "part", GameObject parent = null) where T : Component, new()
+		=> LevelScene.Make<T>(name, true, parent);
 
 	/// <summary>A solid or trigger box, as a level prefab holds its parts.</summary>
 	protected static GameObject Box(string name, bool trigger = false, string tag = "Untagged") {
