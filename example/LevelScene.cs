@@ -46,11 +46,11 @@ public static class LevelScene {
 		lm.deck1Image = Make<Image>("Deck1");
 		lm.deck2Image = Make<Image>("Deck2");
 		lm.deck3Image = Make<Image>("Deck3");
-		lm.deck4Image = Make<Image>("Deck4", false, lm.bonusBallSlot);
+		lm.deck4Image = Make<Image>("Deck4", true, lm.bonusBallSlot);
 		var btns = new Button[4];
 		for (int i = 0; i < 4; i++) {
 			int k = i;
-			btns[i] = Make<Button>("Btn" + (i + 1));
+			btns[i] = Make<Button>("Btn" + (i + 1), true, i == 3 ? lm.bonusBallSlot : null);
 			btns[i].onClick.AddListener(() => lm.InitiateBall(k));
 		}
 		lm.btn1 = btns[0]; lm.btn2 = btns[1]; lm.btn3 = btns[2]; lm.btn4 = btns[3];

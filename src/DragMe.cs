@@ -3,8 +3,9 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// A deck-screen ball card. Dragging it carries an icon with the card's sprite; DropMe reads the
-/// card's name as the ball id.
+/// A deck-screen ball card. Dragging it carries an icon with the card's sprite under the card's
+/// canvas, one that lets the pointer through to the slot below; DropMe reads the card's name as
+/// the ball id.
 /// </summary>
 public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
 
@@ -12,7 +13,10 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 
 	public void OnBeginDrag(PointerEventData data) {
 		dragIcon = new GameObject("icon");
-		dragIcon.AddComponent<Image>().sprite = GetComponent<Image>().sprite;
+		dragIcon.transform.SetParent(transform.root);
+		Image image = dragIcon.AddComponent<Image>();
+		image.sprite = GetComponent<Image>().sprite;
+		image.raycastTarget = false;
 		OnDrag(data);
 	}
 

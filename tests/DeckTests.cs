@@ -18,9 +18,10 @@ public class DeckTests : Host {
 		dm.deck1Image = Make<Image>(); dm.deck2Image = Make<Image>(); dm.deck3Image = Make<Image>(); dm.deck4Image = Make<Image>();
 		dm.ballImages = new Sprite[9];
 		dm.ballSlot = new BallSlot[9];
+		var canvas = new GameObject("Canvas");
 		for (int i = 0; i < 9; i++) {
 			dm.ballImages[i] = new Sprite { name = "Ball" + i };
-			var card = Make<Image>(i.ToString());
+			var card = Make<Image>(i.ToString(), canvas);
 			card.sprite = dm.ballImages[i];
 			var slot = dm.ballSlot[i] = card.gameObject.AddComponent<BallSlot>();
 			slot.dragme = card.gameObject.AddComponent<DragMe>();
@@ -56,7 +57,11 @@ public class DeckTests : Host {
 		var data = new PointerEventData { pointerDrag = card.gameObject, position = new Vector2(3, 4) };
 		card.OnBeginDrag(data);
 		card.OnDrag(data);
-		Assert.Equal("Ball" + ball, GameObject.Find("icon").GetComponent<Image>().sprite.name);
+		var icon = GameObject.Find("icon").GetComponent<Image>();
+		Assert.Equal("Ball" + ball, icon.sprite.name);
+		// Under the card's canvas, and letting the pointer through to the slot below.
+		Assert.Equal("Canvas", icon.transform.parent.name);
+		Assert.False(icon.raycastTarget);
 		slots[slot].OnPointerEnter(data);
 		Assert.Equal(Color.yellow, slots[slot].containerImage.color);
 		slots[slot].OnDrop(data);

@@ -15,8 +15,13 @@ public class LevelTests : Host {
 
 	[Fact]
 	public void LevelStartShowsTheLevelItsSkinAndTheSavedDeck() {
-		Player.deckSlot1 = 2; Player.deckSlot2 = 3; Player.deckSlot3 = 4; Player.deckSlot4 = 5; Player.bonusSlot = 1;
+		Player.deckSlot1 = 2; Player.deckSlot2 = 3; Player.deckSlot3 = 4; Player.deckSlot4 = 5;
 		var lm = Level(120);
+		Assert.False(lm.deck4Image.gameObject.activeInHierarchy || lm.btn4.gameObject.activeInHierarchy);
+		Scene.Reset();
+		Player.bonusSlot = 1;
+		lm = Level(120);
+		Assert.True(lm.deck4Image.gameObject.activeInHierarchy && lm.btn4.gameObject.activeInHierarchy);
 		Assert.NotNull(GameObject.Find("Level120(Clone)"));
 		Assert.Equal("120", lm.levelText.text);
 		Assert.Equal("Skin13", lm.tableRenderer.material.name);

@@ -117,6 +117,7 @@ namespace UnityEngine {
 		}
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 forward => rotation * new Vector3(0, 0, 1);
+		public Transform root => _parent == null ? this : _parent.root;
 
 		public Transform parent { get => _parent; set => SetParent(value); }
 		public void SetParent(Transform p) {

@@ -16,6 +16,7 @@ namespace UnityEngine.UI {
 	public class Image : Behaviour {
 		public Color color = Color.white;
 		public Sprite sprite, overrideSprite;
+		public bool raycastTarget = true;
 	}
 
 	public class Text : Behaviour { public string text; }
