@@ -21,7 +21,8 @@ public static class LevelScene {
 		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 		cam.AddComponent<Camera>();
 		cam.AddComponent<ShakeCamera>();
-		new GameObject("AdMob").AddComponent<NewAdMobInit>();
+		// The game's first scene holds the ad object, kept for the whole run.
+		if (NewAdMobInit.instance == null) new GameObject("AdMob").AddComponent<NewAdMobInit>();
 
 		var music = new GameObject("GameMusic").AddComponent<GameMusic>();
 		music.audioSource = music.gameObject.AddComponent<AudioSource>();
@@ -60,7 +61,9 @@ public static class LevelScene {
 		lm.panelWin = new GameObject("PanelWin");
 		lm.panelWin.SetActive(false);
 		lm.worldLockText = Make<Text>("WorldLockText", true, lm.panelWin);
-		lm.nextLevelButton = Make<Button>("NextLevel", true, lm.panelWin).gameObject;
+		var next = Make<Button>("NextLevel", true, lm.panelWin);
+		next.onClick.AddListener(lm.NextLevel);
+		lm.nextLevelButton = next.gameObject;
 		lm.StarsCounter = Make<Text>("StarsCounter", false, lm.panelWin).gameObject;
 		lm.StarsCounterText = lm.StarsCounter.GetComponent<Text>();
 		lm.stars = new GameObject[4];

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// Plays level 1 as a player would, doing the host's part: the engine's frames, the pointer and
-/// the contacts that its physics would deliver.
+/// Plays level 1 as a player would, then takes the next level, doing the host's part: the
+/// engine's frames, the pointer, the contacts that its physics would deliver and the scene loads.
 /// </summary>
 public static class Program {
 
@@ -27,7 +30,20 @@ public static class Program {
 		Scene.Run(2);
 		Console.WriteLine("Win panel: " + lm.panelWin.activeSelf + ", stars shown: " + Array.FindIndex(lm.stars, s => s.activeSelf)
 			+ ", saved stars: " + Player.GetStars(1) + ", saved coins: " + Player.bonusfeature1 + ", levels passed: " + Player.lvlsPassed);
+
+		var banner = Banner();
+		lm.nextLevelButton.GetComponent<Button>().onClick.Invoke();
+		Console.WriteLine("Next level: scene " + Application.requested + " asked for again");
+		Scene.Load();
+		lm = LevelScene.Build();
+		Scene.Frame(0.02f);
+		Console.WriteLine("Level " + lm.levelText.text + " on the table; the banner made on level 1 shown again: "
+			+ (Banner() == banner && banner.shown) + "; interstitials shown in all: " + InterstitialAd.shows);
 	}
+
+	/// <summary>The banner that the ad object holds.</summary>
+	static BannerView Banner()
+		=> (BannerView)typeof(NewAdMobInit).GetField("banner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NewAdMobInit.instance);
 
 	/// <summary>Deck button 1, a tap on the launcher, then a drag of the ball forward by step a frame.</summary>
 	static void Throw(float step) {

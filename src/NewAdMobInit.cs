@@ -2,7 +2,8 @@ using UnityEngine;
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// The game's ad set-up: loads an interstitial on Awake and makes, shows and hides the banner.
+/// The game's ad set-up, kept across scene loads: loads an interstitial on Awake and makes,
+/// shows and hides the banner.
 /// </summary>
 public class NewAdMobInit : MonoBehaviour {
 
@@ -19,6 +20,12 @@ public class NewAdMobInit : MonoBehaviour {
 
 	void Awake () {
 		instance = this;
+		DontDestroyOnLoad(gameObject);
+		RequestInterstitial();
+	}
+
+	// An interstitial shows once: the next one is made and loaded right after.
+	void RequestInterstitial(){
 		interstitial = new InterstitialAd(interstitialId);
 		interstitial.LoadAd(new AdRequest());
 	}
@@ -26,6 +33,7 @@ public class NewAdMobInit : MonoBehaviour {
 	public void ShowInterstitial(){
 		if (interstitial.IsLoaded()) {
 			interstitial.Show();
+			RequestInterstitial();
 		}
 	}
 

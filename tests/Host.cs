@@ -1,4 +1,5 @@
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +9,7 @@ using Xunit;
 public abstract class Host {
 	protected Host() {
 		Scene.Reset();
+		InterstitialAd.shows = 0;
 		foreach (var f in typeof(Player).GetFields())
 			if (f.Name != "totalLevels") f.SetValue(null, 0);
 	}

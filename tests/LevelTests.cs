@@ -327,7 +327,7 @@ public class LevelTests : Host {
 	public void LevelStartShowsAnInterstitialAndABannerThatThePanelsHide() {
 		var lm = Level(2);
 		var ads = NewAdMobInit.instance;
-		Assert.Equal(1, Field<InterstitialAd>(ads, "interstitial").shows);
+		Assert.Equal(1, InterstitialAd.shows);
 		var banner = Field<BannerView>(ads, "banner");
 		Assert.True(banner.shown && ads.bannerLoaded);
 		lm.balls = 1;
@@ -337,5 +337,13 @@ public class LevelTests : Host {
 		lm.SkullHit();
 		lm.BallDeath();
 		Assert.False(banner.shown);
+		// The next level: the ad object stays, shows the same banner again and a new interstitial.
+		lm.NextLevel();
+		Scene.Load();
+		Level(3);
+		Assert.Same(ads, NewAdMobInit.instance);
+		Assert.Same(banner, Field<BannerView>(ads, "banner"));
+		Assert.True(banner.shown);
+		Assert.Equal(2, InterstitialAd.shows);
 	}
 }

@@ -19,10 +19,12 @@ namespace GoogleMobileAds.Api {
 
 	public class InterstitialAd {
 		bool loaded;
-		public int shows;
+		/// <summary>Interstitials shown in all; the host resets it.</summary>
+		public static int shows;
 		public InterstitialAd(string adUnitId) { }
 		public void LoadAd(AdRequest request) { loaded = true; }
 		public bool IsLoaded() => loaded;
-		public void Show() { shows++; }
+		/// <summary>A load shows once, as the SDK's does.</summary>
+		public void Show() { if (loaded) shows++; loaded = false; }
 	}
 }

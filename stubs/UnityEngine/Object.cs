@@ -29,6 +29,8 @@ namespace UnityEngine {
 			if (obj is GameObject go) Scene.removals.Add((go, Time.time + t));
 		}
 
+		public static void DontDestroyOnLoad(Object target) { ((GameObject)target).kept = true; }
+
 		public static T FindObjectOfType<T>() where T : Component
 			=> Scene.Live().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 	}
@@ -38,7 +40,7 @@ namespace UnityEngine {
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform { get; }
 		internal List<Component> components = new List<Component>();
-		internal bool destroyed, asset;
+		internal bool destroyed, asset, kept;
 		internal override bool alive => !destroyed;
 
 		public GameObject(string name) {

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the host's part. Scene runs frames (rigidbodies, Start, Update,
 // coroutines, end of frame, removals), copies objects for Instantiate, keeps prefabs out of the
-// scene and empties everything between runs. The example and the tests call it; the scripts don't.
+// scene, loads the scene again and empties everything between runs. The example and the tests call it; the scripts don't.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +30,19 @@ namespace UnityEngine {
 			PlayerPrefs.values.Clear(); Resources.assets.Clear();
 			Application.requested = null; Handheld.vibrations = 0;
 		}
+
+		/// <summary>
+		/// Loads the scene again once Application.LoadLevel takes effect: every object is removed but
+		/// the prefabs and those kept with DontDestroyOnLoad, with their coroutines and pending removals.
+		/// </summary>
+		public static void Load() {
+			foreach (var g in objects.Where(g => !Kept(g))) g.destroyed = true;
+			objects.RemoveAll(g => g.destroyed);
+			removals.RemoveAll(r => r.go.destroyed);
+			coroutines.RemoveAll(c => !c.owner.alive);
+			Application.requested = null;
+		}
+		static bool Kept(GameObject g) => g.asset || g.kept || g.transform.parent is Transform p && Kept(p.gameObject);
 
 		/// <summary>Takes a prefab out of the scene: it is an asset until Instantiate copies it.</summary>
 		public static GameObject Asset(GameObject go) { go.asset = true; return go; }
