@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the host's part. Scene runs frames (rigidbodies, Start, Update,
 // coroutines, end of frame, removals), copies objects for Instantiate, keeps prefabs out of the
-// scene, loads the scene again and empties everything between runs. The example and the tests call it; the scripts don't.
+// scene, loads the scene again and empties everything between runs. The example and the tests
+// call it; the scripts don't.
 using System;
 using System.Collections;
 using System.Collections.Generic;
