@@ -10,11 +10,14 @@ public static class LevelScene {
 
 	public static LevelManager Build() {
 		var deadParticle = Scene.Asset(new GameObject("DeadParticle"));
-		var coin = Scene.Asset(new GameObject("LOOT2"));
-		Board(coin, "Coin", new Vector3(0, 0, 0), true).AddComponent<Coin>().deadParticlePrefab = deadParticle;
-		Resources.Add("GameContent/LOOT2", coin);
-		for (int n = 1; n <= 150; n++)
-			Resources.Add((n <= 100 ? "Levels/Level" : "Levels_Pack1/Level") + n, Level(n, deadParticle));
+		// Resources stay across scene loads: they are handed over once.
+		if (Resources.Load("GameContent/LOOT2") == null) {
+			var coin = Scene.Asset(new GameObject("LOOT2"));
+			Board(coin, "Coin", new Vector3(0, 0, 0), true).AddComponent<Coin>().deadParticlePrefab = deadParticle;
+			Resources.Add("GameContent/LOOT2", coin);
+			for (int n = 1; n <= 150; n++)
+				Resources.Add((n <= 100 ? "Levels/Level" : "Levels_Pack1/Level") + n, Level(n, deadParticle));
+		}
 
 		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.transform.position = new Vector3(0, 10, 0);
