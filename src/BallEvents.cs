@@ -133,7 +133,7 @@ public class BallEvents : MonoBehaviour {
 			}	
 		}
 
-		if (coll.gameObject.tag == "DeadBox") {
+		if (destroy && coll.gameObject.tag == "DeadBox") {
 			Instantiate (deadParticlePrefab, transform.position, transform.rotation);
 			Destroy (gameObject);
 			lvlMan.BallDeath ();
@@ -193,7 +193,7 @@ public class BallEvents : MonoBehaviour {
 		ballInstPos.x = Random.Range(-0.2f, 0.2f);
 		ballInstPos.x += pos.x;
 		GameObject def = Instantiate(defPrefab, ballInstPos, transform.rotation) as GameObject;
-		def.GetComponent<Rigidbody>().AddForce(def.transform.localPosition, ForceMode.Impulse);
+		def.GetComponent<Rigidbody>().AddForce(ballRigibody.velocity, ForceMode.Impulse);
 
 	}
 		DestroyBall ();

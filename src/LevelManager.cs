@@ -149,7 +149,7 @@ public class LevelManager : MonoBehaviour {
 		if(Player.levelSelected <= 100){
 			content =(GameObject)Resources.Load ("Levels/Level" + Player.levelSelected);
 
-		}else if(Player.levelSelected >= 101){
+		}else if(Player.levelSelected >= 101 && Player.levelSelected <= 150){
 			content =(GameObject)Resources.Load ("Levels_Pack1/Level" + Player.levelSelected);
 
 		}else if(Player.levelSelected >= 151){
@@ -430,11 +430,11 @@ public class LevelManager : MonoBehaviour {
 
 	public void BallDeath(){
 
-		// A loss needs both no balls left and no skull hit; any death after the hit calls
-		// LevelCompleted.
+		// A loss needs both no balls left and no skull hit; the first death after the hit calls
+		// LevelCompleted, and the destroy button, locked then, keeps it from running again.
 		balls--;
 
-		if(skullHited){
+		if(skullHited && destroyBallButton.interactable){
 			destroyBallButton.interactable = false;
 
 			LevelCompleted();

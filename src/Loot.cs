@@ -22,7 +22,8 @@ public class Loot : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider coll){
 		
-		if (coll.gameObject.tag == "ball") {
+		if (enabled && coll.gameObject.tag == "ball") {
+			enabled = false;
 
 
 			// Vibration is opt-in; a missing "vibra" key reads 0.

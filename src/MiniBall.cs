@@ -28,6 +28,7 @@ public class MiniBall : MonoBehaviour {
 	[Header("Destroy Ball")]
 	public float speedToDeath = .4f;
 	public float destroyDelay = .5f;
+	bool destroy = true;
 	
 	// Use this for initialization
 	void Start () {
@@ -99,7 +100,7 @@ public class MiniBall : MonoBehaviour {
 		}
 		
 		// The dead box removes the ball at once, without DestroyBall's delay or sound.
-		if(coll.gameObject.tag == "DeadBox"){
+		if(destroy && coll.gameObject.tag == "DeadBox"){
 			
 			Instantiate (deadParticlePrefab, this.transform.position, this.transform.rotation);
 
@@ -112,6 +113,9 @@ public class MiniBall : MonoBehaviour {
 	
 	public void DestroyBall(){
 		
+		// Update calls this each frame once the ball stops; only the first call counts.
+		if (!destroy) return;
+		destroy = false;
 		Instantiate (deadParticlePrefab, this.transform.position, this.transform.rotation);
 		
 		lvlMan.SFX (4);

@@ -49,8 +49,8 @@ public class Tip : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Any tap, even during the start delay, plays the hide and starts another EnableTouch.
-		if (Input.GetMouseButtonDown(0)) {
+		// A tap while the tip shows plays the hide and starts EnableTouch.
+		if (TipObject.activeSelf && Input.GetMouseButtonDown(0)) {
 			TipObject.GetComponent<Animation>().Play("Tip1Hide");
 			StartCoroutine("EnableTouch");
 		}

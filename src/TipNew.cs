@@ -62,6 +62,7 @@ public class TipNew : MonoBehaviour {
             // Dragging stays off while the tip is up; only CloseTipPopUp turns it back on.
             DragBall.GetComponent<DragBall>().enabled = false;
         }
+        TipObject.SetActive(true);
         TipAnim.enabled = true;
         if (showOnce)
         {

@@ -168,6 +168,8 @@ public class LevelTests : Host {
 		ball.GetComponent<DragBall>().Launch(new Vector3(0, 0, 0.5f));
 		Scene.Run(0.4f);
 		Assert.Equal(5, lm.balls);
+		var v = Object.FindObjectOfType<MiniBall>().ballRigibody.velocity;
+		Assert.True(v.x == 0 && v.z > 0);
 		Assert.False(ball.GetComponent<BallEvents>().defragmentable);
 		Scene.Run(0.6f);
 		Assert.False(ball);
@@ -193,7 +195,7 @@ public class LevelTests : Host {
 		var still = Object.Instantiate(prefab);
 		Scene.Run(0.3f);
 		Assert.Equal(4, lm.balls);
-		Scene.Run(0.5f);
+		Scene.Frame(0.5f);
 		Assert.False(still);
 		Assert.Equal(3, lm.balls);
 	}
@@ -252,6 +254,7 @@ public class LevelTests : Host {
 		Assert.False(lm.btn1.interactable || lm.btn2.interactable || lm.btn3.interactable || lm.btn4.interactable);
 		LevelScene.Contact(ball, GameObject.Find("Coin"));
 		ball.GetComponent<BallEvents>().DestroyBall();
+		lm.BallDeath();
 		Assert.Equal(11, PlayerPrefs.GetInt("bonusfeature1"));
 		Assert.Equal(2, Player.lvlsPassed);
 		Assert.Equal(2, Player.GetStars(2));

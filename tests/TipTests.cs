@@ -49,6 +49,7 @@ public class TipTests : Host {
 		tip.StartDelay = 1;
 		tip.ScriptObject = Receiver();
 		tip.ButtonAction = "Show";
+		Tap(0, 0);
 		Scene.Run(1.1f);
 		Assert.Equal("Fling it", tip.UpTextMesh.text);
 		Assert.True(tip.Fade.activeSelf && !ball.enabled && !tip.TipObject.activeSelf);
@@ -61,6 +62,8 @@ public class TipTests : Host {
 		Assert.True(!tip.TipObject.activeSelf && ball.enabled);
 		Scene.Run(0.5f);
 		Assert.False(tip.Fade.activeSelf);
+		Tap(0, 0);
+		Assert.Single(receiver.triggers);
 	}
 
 	[Fact]
@@ -130,7 +133,7 @@ public class TipTests : Host {
 			return tip;
 		}
 		var first = New();
-		Assert.True(first.TipAnim.enabled && !ball.enabled);
+		Assert.True(first.TipObject.activeSelf && first.TipAnim.enabled && !ball.enabled);
 		Assert.Equal(1, PlayerPrefs.GetInt("HasBeenShowed7"));
 		first.Close();
 		Assert.Equal("Close", first.TipAnim.triggers[0]);
