@@ -192,7 +192,7 @@ public class BallEvents : MonoBehaviour {
 	for(int i = 0; i < ballsToInst; i++) { 
 		ballInstPos.x = Random.Range(-0.2f, 0.2f);
 		ballInstPos.x += pos.x;
-		GameObject def = Instantiate(defPrefab, ballInstPos, transform.rotation) as GameObject;
+		GameObject def = Instantiate(defPrefab, ballInstPos, transform.rotation);
 		def.GetComponent<Rigidbody>().AddForce(ballRigibody.velocity, ForceMode.Impulse);
 
 	}

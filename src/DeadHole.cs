@@ -51,7 +51,7 @@ public class DeadHole : MonoBehaviour {
 			ballCol = coll;
 			lerpFac = 0;
 			isBallFalling = true;
-			GameObject particle = (GameObject) Instantiate(FallParticle, gameObject.transform.position, gameObject.transform.rotation);
+			GameObject particle = Instantiate(FallParticle, gameObject.transform.position, gameObject.transform.rotation);
 			// The particle follows the hole and is removed after 3 s.
 			particle.transform.SetParent(gameObject.transform);
 			particle.SetActive(true);
