@@ -261,7 +261,7 @@ public class LevelManager : MonoBehaviour {
 
 		victoryParticle.SetActive (true);
 
-		int Lvl = Player.GetStars (Player.levelSelected);//LVL MAX ESTRELAS
+		int savedStars = Player.GetStars (Player.levelSelected);//LVL MAX ESTRELAS
 
 
 		// Coins from this run are added to the saved total and saved before the star check.
@@ -277,7 +277,7 @@ public class LevelManager : MonoBehaviour {
 			}
 
 		// Stars equal the loot collected and are stored only when they beat the previous best.
-		if (loot > Lvl) {
+		if (loot > savedStars) {
 			Player.AddStars (Player.levelSelected, loot);
 			Player.Save ();
 
