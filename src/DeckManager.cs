@@ -151,9 +151,9 @@ public class DeckManager : MonoBehaviour {
 		// When a slot changes ball, the ball it held before becomes draggable again, unless that
 		// ball's id is below 2.
 		if (ballCurrent [slotId] != ballLast [slotId]) {
-			int theValue = ballLast [slotId];
-			if (theValue >= 2) {
-				ballSlot [theValue].BallActive ();
+			int lastBall = ballLast [slotId];
+			if (lastBall >= 2) {
+				ballSlot [lastBall].BallActive ();
 			} 
 		}
 
