@@ -147,7 +147,7 @@ public class DragBall : MonoBehaviour {
 			return;
 		}
 
-		// While the ball is held, started stays false, so Ball.cs treats it as not yet launched.
+		// While the ball is held, started stays false, so BallEvents treats it as not yet launched.
 		started = false;	
 
 		newFrameMousePos = GetPosition();
