@@ -15,7 +15,7 @@ public static class LevelScene {
 			var coin = Scene.Asset(new GameObject("LOOT2"));
 			Board(coin, "Coin", new Vector3(0, 0, 0), true).AddComponent<Coin>().deadParticlePrefab = deadParticle;
 			Resources.Add("GameContent/LOOT2", coin);
-			for (int n = 1; n <= 150; n++)
+			for (int n = 1; n <= Player.totalLevels; n++)
 				Resources.Add((n <= 100 ? "Levels/Level" : "Levels_Pack1/Level") + n, Level(n, deadParticle));
 		}
 
